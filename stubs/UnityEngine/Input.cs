@@ -70,8 +70,8 @@ public class Camera : Component {
 
     public static Camera main {
         get {
-            GameObject o = Engine.Scene().FirstOrDefault(c => c.CompareTag("MainCamera") && c.GetComponent<Camera>() != null);
-            return o == null ? null : o.GetComponent<Camera>();
+            return Engine.Scene().Where(o => o.CompareTag("MainCamera"))
+                .Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c is not null);
         }
     }
 

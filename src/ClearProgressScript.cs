@@ -10,7 +10,7 @@ public class ClearProgressScript : MonoBehaviour {
 		// Clears saved progress, then reloads the menu so it shows the reset state.
 		if (button.IsJustReleased()) {
 			g.ClearProgress();
-			Application.LoadLevel("Menu");
+			Application.LoadLevel(GScript.MENU_SCENE);
 		}
 	}
 }

@@ -7,7 +7,7 @@ public class ExitButtonScript : MonoBehaviour {
 	void Update () {
 		if (button.IsJustReleased()) {
 			// Acting on release means one tap loads the menu once.
-			Application.LoadLevel("Menu");
+			Application.LoadLevel(GScript.MENU_SCENE);
 		}
 	}
 }

@@ -38,7 +38,7 @@ public class GMScript : MonoBehaviour {
             }
             else {
                 g.SetVictory();
-                Application.LoadLevel("TheEnd");
+                Application.LoadLevel(GScript.END_SCENE);
             }
         }
 	}

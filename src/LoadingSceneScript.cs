@@ -9,7 +9,7 @@ public class LoadingSceneScript : MonoBehaviour {
 	void Start() {
 		ChartboostAndroid.init("YOUR_CHARTBOOST_APP_ID", "YOUR_CHARTBOOST_APP_SIGNATURE", true);
 		ChartboostAndroid.setImpressionsUseActivities(true);
-		ChartboostAndroid.cacheInterstitial("AdScene");
+		ChartboostAndroid.cacheInterstitial(GScript.AD_SCENE);
 		// Invoke runs on scaled time, so a time scale left at 0 would stop the logo and title
 		// timers.
 		Time.timeScale = 1;
@@ -23,6 +23,6 @@ public class LoadingSceneScript : MonoBehaviour {
 	}
 	
 	void GotoMenu() {
-		Application.LoadLevel("Menu");
+		Application.LoadLevel(GScript.MENU_SCENE);
 	}
 }

@@ -8,7 +8,7 @@ public class MenuPlayButtonScript : MonoBehaviour {
 	void Update () {
 		if (button.IsJustReleased()) {
 			// Loads the main scene directly, without passing through the ad scene.
-			Application.LoadLevel("Main");
+			Application.LoadLevel(GScript.MAIN_SCENE);
 		}
 	}
 }

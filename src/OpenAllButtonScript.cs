@@ -9,7 +9,7 @@ public class OpenAllButtonScript : MonoBehaviour {
 		if (button.IsJustReleased()) {
 			// Unlocks every enemy, then reloads the menu to show them.
 			g.OpenAll();
-			Application.LoadLevel("Menu");
+			Application.LoadLevel(GScript.MENU_SCENE);
 		}
 	}
 }

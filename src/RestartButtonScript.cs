@@ -19,7 +19,7 @@ public class RestartButtonScript : MonoBehaviour {
 	void Update () {
 		if (button.IsJustReleased()) {
             // Reloads Main directly and skips the ad scene, so the current enemy is fought again.
-            Application.LoadLevel("Main");
+            Application.LoadLevel(GScript.MAIN_SCENE);
 		}
 
         // This is the same wobble as the next button: plus or minus 20 degrees over a 2 s period.

@@ -13,6 +13,6 @@ public class TheEndScript : MonoBehaviour {
 	
 	void GoToMenu()
 	{
-		Application.LoadLevel("Menu");
+		Application.LoadLevel(GScript.MENU_SCENE);
 	}
 }

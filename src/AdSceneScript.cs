@@ -8,7 +8,7 @@ public class AdSceneScript : MonoBehaviour
 	void Start ()
 	{
 		bool cached = ChartboostAndroid.hasCachedInterstitial(GScript.AD_SCENE);
-		Debug.Log(string.Concat("Ad hasCachedInterstitial: ", cached));
+		Debug.Log("Ad hasCachedInterstitial: " + cached);
 
 		// Without a cached ad there is no finish event to wait for, so go straight on.
 		if(cached)

@@ -24,7 +24,7 @@ public class CameraAspect : MonoBehaviour {
 
     // Aspect window
     float WndAspect() {
-        return (float)Screen.width / (float)Screen.height;
+        return (float)Screen.width / Screen.height;
     }
 
     void UpdateCamRect() {

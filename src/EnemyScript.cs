@@ -33,8 +33,7 @@ public class EnemyScript : MonoBehaviour {
         health = maxHealth;
         UpdateHealthBar();
 
-        GameObject gmObj = GameObject.Find("GM");
-        gm = gmObj.GetComponent<GMScript>();
+        gm = GameObject.Find("GM").GetComponent<GMScript>();
 	}
 	
 	// Update is called once per frame

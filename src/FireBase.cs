@@ -19,9 +19,8 @@ public abstract class FireBase : MonoBehaviour {
         // Starts finished, so subclass FixedUpdate does nothing until StartFire is called.
         finished = true;
 
-        GameObject gmObj = GameObject.Find("GM");
         // The scene needs an object named GM with a Sounds component, or Fire fails.
-        snd = gmObj.GetComponent<Sounds>();
+        snd = GameObject.Find("GM").GetComponent<Sounds>();
 
         bulletPos = transform.Find("BulletPos");
         e = GetComponent<EnemyScript>();

@@ -54,7 +54,7 @@ public class PlayerBullet01Script : MonoBehaviour {
 		AudioSource.PlayClipAtPoint(hitSnd, transform.position, Mathf.Lerp(1f, 0.1f, proportion));
 		GameObject o = Instantiate(destroyEffect) as GameObject;
 		o.transform.position = transform.position;
-		o.SendMessage("SetLifeTime", Mathf.Lerp(0.3f, 0.1f, timer/lifeTime));
+		o.SendMessage("SetLifeTime", Mathf.Lerp(0.3f, 0.1f, proportion));
 		// Any trigger contact removes the shot, not only enemies.
 		Destroy(gameObject);
 	}

@@ -41,7 +41,7 @@ public class GScript : MonoBehaviour {
 		PlayerPrefs.SetInt(CURRENT_ENEMY, currentEnemy);
     }
 
-    private void _SetLastAvilable(int i) {
+    private void _SetLastAvailable(int i) {
         lastAvailable = i;
         PlayerPrefs.SetInt(LAST_AVAILABLE, lastAvailable);
     }
@@ -59,7 +59,7 @@ public class GScript : MonoBehaviour {
             // lastAvailable only grows here, so replaying an earlier enemy keeps later ones
             // unlocked.
             if (currentEnemy > lastAvailable) {
-                _SetLastAvilable(currentEnemy);
+                _SetLastAvailable(currentEnemy);
             }
 
             // not all enemies, show ad
@@ -107,14 +107,14 @@ public class GScript : MonoBehaviour {
 	public void ClearProgress() {
 		// Resets the index, the unlocks and the victory flag together, and saves all three.
 		_SetCurrentEnemy(0);
-        _SetLastAvilable(0);
+        _SetLastAvailable(0);
 		_SetVictory(false);
 	}
 
-	// Make all enemies avilable for play
+	// Make all enemies available for play
 	public void OpenAll() {
 		// Leaves currentEnemy and victory unchanged.
-		_SetLastAvilable(lastEnemy);
+		_SetLastAvailable(lastEnemy);
     }
 
 	// load game with ad

@@ -19,8 +19,8 @@ public class ArrowScript : MonoBehaviour {
         foreach (Touch t in Input.touches) {
             // Ended and Canceled touches don't count, so the arrow reads as held only while a
             // finger is down inside rect.
-            bool b = (t.phase == TouchPhase.Began) || (t.phase == TouchPhase.Moved) || (t.phase == TouchPhase.Stationary);
-            if (!b) continue;
+            bool down = (t.phase == TouchPhase.Began) || (t.phase == TouchPhase.Moved) || (t.phase == TouchPhase.Stationary);
+            if (!down) continue;
 
             Vector3 p = Camera.main.ScreenToViewportPoint(new Vector3(t.position.x, t.position.y));
             if (rect.Contains(p)) {

@@ -63,26 +63,26 @@ public class EnemySelectScript : MonoBehaviour {
 	}
 	
 	void Update() {
-		int pos = -1;
+		int id = -1;
 		if(Input.GetMouseButtonDown(0)) {
-			pos = FindID(Input.mousePosition);
+			id = FindID(Input.mousePosition);
 		}
 		
 		// Touches are scanned only when no mouse click hit an unlocked button.
-		if(!CheckID(pos)) {
+		if(!CheckID(id)) {
 			foreach(Touch t in Input.touches) {
 				if(t.phase == TouchPhase.Began) {
-					pos = FindID(t.position);
+					id = FindID(t.position);
 					
-					if(CheckID(pos))
+					if(CheckID(id))
 						break;
 				}
 			}
 		}
 		
-		if(CheckID(pos)) {
+		if(CheckID(id)) {
 			buttons[selectedButton].SendMessage("Unselect");
-			selectedButton = pos;
+			selectedButton = id;
 			UpdateSelectedButton();
 			g.SetCurrentEnemy(selectedButton);
 			AudioSource.PlayClipAtPoint(buttonSound, transform.position);
